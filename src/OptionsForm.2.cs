@@ -17,7 +17,6 @@ using System.Reflection;
 using Excel = Microsoft.Office.Interop.Excel;
 using System.Threading;
 using System.Diagnostics;
-using ScanTaskValues = DocListUploader.Scanner_Tasks.ScanTaskValues;
 using System.Globalization;
 using System.Resources;
 using System.Deployment.Application;
@@ -630,6 +629,16 @@ namespace DocListUploader
                 Err.ErrorLog(System.Windows.Forms.Application.StartupPath + "\\Logs\\", "==>Action: Trying to call eMain_Start_Sync_()" + "\r\n" + "==>Event: Trying to run eMain_Start_Sync_()" + "\r\n" + "==>Application Error Message: " + "Lost connection with Scanner Job Folder." + ex2);
                 hot_queue_notexists();
             }
+        }
+
+        private void hot_queue_notexists()
+        {
+            Directory.CreateDirectory(txt_scan_xml_path.Text);
+        }
+
+        private void Onresubmit(object source, FileSystemEventArgs e)
+        {
+            resubmit_xml();
         }
 
         /// <summary>

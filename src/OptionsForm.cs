@@ -194,6 +194,7 @@ namespace DocListUploader
             XmlNodeList nodes = xmlDoc.GetElementsByTagName("config");
 
             xCustomer_ID = nodes[0].FirstChild.SelectSingleNode("customer_id").InnerText;
+            send_alerts_email = nodes[0].FirstChild.SelectSingleNode("email").InnerText;
 
             fs.Close();
             fs.Dispose();
@@ -405,6 +406,17 @@ namespace DocListUploader
                 dataGridView1.Invoke((MethodInvoker)delegate { this.dataGridView1.Invalidate(); });
                 btn_Get_SCN_SQL.Invoke((MethodInvoker)delegate { this.btn_Get_SCN_SQL.Enabled = true; });
                 dataGridView1.Invoke((MethodInvoker)delegate { this.dataGridView1.ScrollBars = ScrollBars.Both; });
+            }
+        }
+        #endregion
+
+        #region public class CreateLogFiles
+        public class CreateLogFiles
+        {
+            public void ErrorLog(string sPathName, string sErrMsg)
+            {
+                Directory.CreateDirectory(sPathName);
+                System.IO.File.AppendAllText(sPathName + "ErrorLog.txt", System.DateTime.Now.ToString() + "\r\n" + sErrMsg + "\r\n\r\n");
             }
         }
         #endregion
