@@ -597,9 +597,9 @@ namespace DocListUploader
                 hot_queue_notexists();
             }
 
-            // A trailing backslash is appended to the folder text before it becomes the watched
-            // path.
-            m_Watcher.Path = txt_scan_xml_path.Text + "\\";
+            // The folder text becomes the watched path as it is: Mono's watcher can't follow a
+            // path with a trailing backslash.
+            m_Watcher.Path = txt_scan_xml_path.Text;
 
             try
             {

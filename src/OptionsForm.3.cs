@@ -159,6 +159,7 @@ namespace DocListUploader
 
                                             StreamReader readStream = new StreamReader(receiveStream);
                                             readStream.ReadToEnd();
+                                            response3.Close();
                                         }
 
                                     }

@@ -552,6 +552,7 @@ namespace DocListUploader
                 myRequest.Timeout = 4000;
                 myRequest.Credentials = new NetworkCredential(u, p);
                 WebResponse mJWebResponse = myRequest.GetResponse();
+                mJWebResponse.Close();
             }
             catch (Exception SM_Web)
             {

@@ -161,6 +161,7 @@ namespace DocListUploader
 
                         StreamReader r = new StreamReader(sin);
                         string response1 = r.ReadToEnd();
+                        response.Close();
 
                     }
 
@@ -202,6 +203,7 @@ namespace DocListUploader
 
                         StreamReader r = new StreamReader(sin);
                         string response1 = r.ReadToEnd();
+                        response.Close();
 
                     }
 
@@ -243,6 +245,7 @@ namespace DocListUploader
 
                         StreamReader r = new StreamReader(sin);
                         string response1 = r.ReadToEnd();
+                        response.Close();
 
                     }
 
@@ -283,6 +286,7 @@ namespace DocListUploader
 
                         StreamReader r = new StreamReader(sin);
                         string response1 = r.ReadToEnd();
+                        response.Close();
 
                     }
 
@@ -324,6 +328,7 @@ namespace DocListUploader
 
                         StreamReader r = new StreamReader(sin);
                         string response1 = r.ReadToEnd();
+                        response.Close();
 
                     }
 
@@ -412,6 +417,7 @@ namespace DocListUploader
 
                         StreamReader r = new StreamReader(sin);
                         string response1 = r.ReadToEnd();
+                        response.Close();
 
         // Leads with strMessage_Subcrip_Email_Expired instead of the tray prefix, followed by 0
         // and the same two trailing fragments as the warning balloons.

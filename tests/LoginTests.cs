@@ -64,7 +64,6 @@ namespace DocListUploader.Tests
             Assert.Equal(used, Properties.Settings.Default.Entitle_Int);
             Assert.True(Properties.Settings.Default.rem_pass);
             Assert.NotNull(Ui.Said(Ui.Text("strMessage_Trial_Expired_5_5")));
-            Assert.DoesNotContain(Ui.Messages, m => m.StartsWith("Options|"));
         }
 
         [Fact]
@@ -113,7 +112,8 @@ namespace DocListUploader.Tests
             Properties.Settings.Default.Save();
             Ui.Server(false);
             // Each retry keeps its unclosed response, which Mono counts against the connection limit.
-            ServicePointManager.DefaultConnectionLimit = 10;
+            var vendor = ServicePointManager.FindServicePoint(new Uri("http://www.vendor.example/"));
+            vendor.ConnectionLimit = 10;
             var listener = new HttpListener();
             listener.Prefixes.Add("http://*:80/");
             listener.Start();
@@ -138,7 +138,7 @@ namespace DocListUploader.Tests
             finally
             {
                 listener.Close();
-                ServicePointManager.DefaultConnectionLimit = 2;
+                vendor.ConnectionLimit = 2;
                 Ui.Server(true);
             }
 

@@ -17,8 +17,8 @@ namespace DocListUploader.Tests
         public static readonly string Dir = Application.StartupPath;
         public static readonly string Repo = FindRepo(Dir);
         public static readonly string Mail = Path.Combine(Repo, "stubs", "mail");
-        static readonly string Safs = File.ReadAllText(Path.Combine(Dir, "safs_config.xml"));
-        static readonly string Ctrl = File.ReadAllText(Path.Combine(Dir, "ctrl.xml"));
+        static readonly string Safs = File.ReadAllText(Path.Combine(Repo, "src", "safs_config.xml"));
+        static readonly string Ctrl = File.ReadAllText(Path.Combine(Repo, "src", "ctrl.xml"));
         public static readonly List<string> Messages = new List<string>();
         public static readonly List<string> Balloons = new List<string>();
         public static Func<Form, bool> OnDialog;
@@ -44,6 +44,7 @@ namespace DocListUploader.Tests
                 if (Directory.Exists(Path.Combine(Dir, d))) Directory.Delete(Path.Combine(Dir, d), true);
             lock (Messages) { Messages.Clear(); Balloons.Clear(); }
             OnDialog = null;
+            MailSeen = MailFiles();
         }
 
         public static void Account(string email, string customerId)
@@ -53,25 +54,44 @@ namespace DocListUploader.Tests
             File.WriteAllText(Path.Combine(Dir, "safs_config.xml"), safs);
         }
 
-        static void Watch(object sender, EventArgs e)
+        static readonly System.Threading.Timer Watcher = new System.Threading.Timer(Watch, null, 100, 100);
+
+        // Every 100 ms, on a thread of its own: records tray balloons, closes message boxes on their
+        // own thread and hands other modal dialogs to OnDialog.
+        static void Watch(object state)
         {
-            foreach (Form f in Application.OpenForms.Cast<Form>().ToList())
+            if (!Monitor.TryEnter(Watcher)) return;
+            try
             {
-                string kind = f.GetType().Name;
-                if (kind == "BalloonWindow" && f.Tag == null)
+                foreach (Form f in Application.OpenForms.Cast<Form>().ToArray())
                 {
-                    f.Tag = "seen";
-                    lock (Messages) Balloons.Add(Field<string>(f, "title") + "|" + Field<string>(f, "text"));
+                    string kind = f.GetType().Name;
+                    if (f.Tag != null || f.IsDisposed || !f.IsHandleCreated) continue;
+                    if (kind == "BalloonWindow")
+                    {
+                        f.Tag = "seen";
+                        lock (Messages) Balloons.Add(Field<string>(f, "title") + "|" + Field<string>(f, "text"));
+                    }
+                    else if (kind == "MessageBoxForm" || kind == "ThreadExceptionDialog")
+                    {
+                        f.Tag = "seen";
+                        lock (Messages) Messages.Add(f.Text + "|" + (kind == "MessageBoxForm" ? Field<string>(f, "msgbox_text") : ""));
+                        f.BeginInvoke((MethodInvoker)f.Close);
+                    }
+                    else if (f.Modal && OnDialog != null)
+                    {
+                        var handle = OnDialog;
+                        f.BeginInvoke((MethodInvoker)(() => { if (handle(f)) OnDialog = null; }));
+                    }
                 }
-                else if (kind == "MessageBoxForm" || kind == "ThreadExceptionDialog")
-                {
-                    lock (Messages) Messages.Add(f.Text + "|" + (kind == "MessageBoxForm" ? Field<string>(f, "msgbox_text") : ""));
-                    f.BeginInvoke((MethodInvoker)f.Close);
-                }
-                else if (f.Modal && OnDialog != null && OnDialog(f))
-                {
-                    OnDialog = null;
-                }
+            }
+            catch (InvalidOperationException)
+            {
+                // the list of forms changed under the loop: the next round sees it
+            }
+            finally
+            {
+                Monitor.Exit(Watcher);
             }
         }
 
@@ -81,9 +101,6 @@ namespace DocListUploader.Tests
             Exception error = null;
             var thread = new Thread(() =>
             {
-                var timer = new System.Windows.Forms.Timer { Interval = 100 };
-                timer.Tick += Watch;
-                timer.Start();
                 try
                 {
                     T form = create();
@@ -96,7 +113,6 @@ namespace DocListUploader.Tests
                     Application.Run(form);
                 }
                 catch (Exception ex) { error = error ?? ex; }
-                timer.Dispose();
             });
             thread.SetApartmentState(ApartmentState.STA);
             thread.Start();
@@ -153,10 +169,17 @@ namespace DocListUploader.Tests
                 return web.DownloadString("http://www.welletix.example/members/http_xml_sMain.php?sql=" + Uri.EscapeDataString(sql) + "&out=y");
         }
 
-        public static string[] NewMail(DateTime since)
+        static string[] MailSeen = new string[0];
+
+        static string[] MailFiles()
         {
-            return Directory.Exists(Mail) ? Directory.GetFiles(Mail).Where(f => File.GetLastWriteTimeUtc(f) >= since)
-                .Select(File.ReadAllText).ToArray() : new string[0];
+            return Directory.Exists(Mail) ? Directory.GetFiles(Mail) : new string[0];
+        }
+
+        // The mails that the stand-in delivered since the last Reset.
+        public static string[] NewMail()
+        {
+            return MailFiles().Except(MailSeen).Select(File.ReadAllText).ToArray();
         }
 
         public static void Server(bool up)
