@@ -78,10 +78,10 @@ namespace DocListUploader.Tests
                         lock (Messages) Messages.Add(f.Text + "|" + (kind == "MessageBoxForm" ? Field<string>(f, "msgbox_text") : ""));
                         f.BeginInvoke((MethodInvoker)f.Close);
                     }
-                    else if (f.Modal && OnDialog != null)
+                    else if (f.Modal && f.Visible && OnDialog != null)
                     {
                         var handle = OnDialog;
-                        f.BeginInvoke((MethodInvoker)(() => { if (handle(f)) OnDialog = null; }));
+                        f.BeginInvoke((MethodInvoker)(() => { if (OnDialog == handle && handle(f)) OnDialog = null; }));
                     }
                 }
             }
