@@ -315,28 +315,35 @@ namespace DocListUploader.Tests
             Assert.Equal("/qn", Properties.Settings.Default.frm_msi_prefix);
         }
 
-        [Fact]
-        public void A_usage_tick_counts_an_hour_on_the_server_and_warns_120_hours_before_the_end()
+        // Runs the main window with the meter at the given count of 500 hours, and puts the
+        // customer's count on the server back afterwards.
+        static void Metered(string used, Action<OptionsForm> act)
         {
-            Properties.Settings.Default.SM_Int = "379";
+            Properties.Settings.Default.SM_Int = used;
             Properties.Settings.Default.Entitle_Int = "500";
             Properties.Settings.Default.Save();
-            string before = Ui.Sql("SELECT SM_Web FROM CubeCart_customer WHERE email='user@customer.example'");
+            string before = XDocument.Parse(Ui.Sql("SELECT SM_Web FROM CubeCart_customer WHERE email='user@customer.example'")).Descendants("SM_Web").Single().Value;
             try
             {
-                Ui.Run(() => new OptionsForm(), f =>
-                {
-                    Assert.True(Ui.Field<Timer>(f, "app_runtime_timer").Enabled);
-                    f.app_runtime_timer_Elapsed(f, EventArgs.Empty);
-                    Assert.Equal("<config><info><SM_Web>380</SM_Web></info></config>", Ui.Sql("SELECT SM_Web FROM CubeCart_customer WHERE email='user@customer.example'"));
-                    f.app_runtime_timer_Elapsed(f, EventArgs.Empty);
-                    Ui.WaitFor(() => Ui.Balloons.Count > 0, 3000);
-                });
+                Ui.Run(() => new OptionsForm(), act);
             }
             finally
             {
-                Ui.Sql("UPDATE CubeCart_customer SET SM_Web='" + XDocument.Parse(before).Descendants("SM_Web").Single().Value + "' WHERE email='user@customer.example'");
+                Ui.Sql("UPDATE CubeCart_customer SET SM_Web='" + before + "' WHERE email='user@customer.example'");
             }
+        }
+
+        [Fact]
+        public void A_usage_tick_counts_an_hour_on_the_server_and_warns_120_hours_before_the_end()
+        {
+            Metered("379", f =>
+            {
+                Assert.True(Ui.Field<Timer>(f, "app_runtime_timer").Enabled);
+                f.app_runtime_timer_Elapsed(f, EventArgs.Empty);
+                Assert.Equal("<config><info><SM_Web>380</SM_Web></info></config>", Ui.Sql("SELECT SM_Web FROM CubeCart_customer WHERE email='user@customer.example'"));
+                f.app_runtime_timer_Elapsed(f, EventArgs.Empty);
+                Ui.WaitFor(() => Ui.Balloons.Count > 0, 3000);
+            });
 
             Assert.Equal("381", Properties.Settings.Default.SM_Int);
             var mail = Ui.NewMail().Single();
@@ -348,24 +355,13 @@ namespace DocListUploader.Tests
         [Fact]
         public void At_the_entitlement_the_expiry_mail_and_message_come_and_the_meter_stops()
         {
-            Properties.Settings.Default.SM_Int = "499";
-            Properties.Settings.Default.Entitle_Int = "500";
-            Properties.Settings.Default.Save();
-            string before = Ui.Sql("SELECT SM_Web FROM CubeCart_customer WHERE email='user@customer.example'");
-            try
+            Metered("499", f =>
             {
-                Ui.Run(() => new OptionsForm(), f =>
-                {
-                    // Mono cannot hand the store page to the desktop's opener, so that last step throws here.
-                    Assert.Throws<Win32Exception>(() => f.app_runtime_timer_Elapsed(f, EventArgs.Empty));
-                    Assert.False(Ui.Field<Timer>(f, "app_runtime_timer").Enabled);
-                    Ui.WaitFor(() => Ui.Balloons.Count > 0, 3000);
-                });
-            }
-            finally
-            {
-                Ui.Sql("UPDATE CubeCart_customer SET SM_Web='" + XDocument.Parse(before).Descendants("SM_Web").Single().Value + "' WHERE email='user@customer.example'");
-            }
+                // Mono cannot hand the store page to the desktop's opener, so that last step throws here.
+                Assert.Throws<Win32Exception>(() => f.app_runtime_timer_Elapsed(f, EventArgs.Empty));
+                Assert.False(Ui.Field<Timer>(f, "app_runtime_timer").Enabled);
+                Ui.WaitFor(() => Ui.Balloons.Count > 0, 3000);
+            });
 
             Assert.Contains(Ui.Text("strMessage_Subcrip_Email_Subject") + "0 Hours", Ui.NewMail().Single());
             Assert.NotNull(Ui.Said(Ui.Text("strMessage_Subcrip_Expired_5_5")));

@@ -37,7 +37,11 @@ namespace DocListUploader.Tests
 
         public static void Reset()
         {
-            Properties.Settings.Default.Reset();
+            // Mono's Settings.Reset saves the old values back, so each setting is set to its default.
+            foreach (System.Configuration.SettingsProperty p in Properties.Settings.Default.Properties)
+                Properties.Settings.Default[p.Name] = System.ComponentModel.TypeDescriptor.GetConverter(p.PropertyType).ConvertFromInvariantString((string)p.DefaultValue);
+            Properties.Settings.Default.Save();
+            Properties.Settings.Default.Reload();
             File.WriteAllText(Path.Combine(Dir, "safs_config.xml"), Safs);
             File.WriteAllText(Path.Combine(Dir, "ctrl.xml"), Ctrl);
             foreach (var d in new[] { "Logs", "ScanJobs" })
