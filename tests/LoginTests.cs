@@ -49,7 +49,7 @@ namespace DocListUploader.Tests
         [Fact]
         public void A_known_account_fills_the_files_and_settings_then_the_trial_check_refuses()
         {
-            string used = XDocument.Parse(Ui.Sql("SELECT SM_Web FROM CubeCart_customer WHERE email='user@customer.example'")).Descendants("SM_Web").Single().Value;
+            string used = Ui.HoursUsed();
             LogIn("user@customer.example", true);
 
             var safs = Safs();

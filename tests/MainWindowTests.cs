@@ -322,7 +322,7 @@ namespace DocListUploader.Tests
             Properties.Settings.Default.SM_Int = used;
             Properties.Settings.Default.Entitle_Int = "500";
             Properties.Settings.Default.Save();
-            string before = XDocument.Parse(Ui.Sql("SELECT SM_Web FROM CubeCart_customer WHERE email='user@customer.example'")).Descendants("SM_Web").Single().Value;
+            string before = Ui.HoursUsed();
             try
             {
                 Ui.Run(() => new OptionsForm(), act);
@@ -340,7 +340,7 @@ namespace DocListUploader.Tests
             {
                 Assert.True(Ui.Field<Timer>(f, "app_runtime_timer").Enabled);
                 f.app_runtime_timer_Elapsed(f, EventArgs.Empty);
-                Assert.Equal("<config><info><SM_Web>380</SM_Web></info></config>", Ui.Sql("SELECT SM_Web FROM CubeCart_customer WHERE email='user@customer.example'"));
+                Assert.Equal("380", Ui.HoursUsed());
                 f.app_runtime_timer_Elapsed(f, EventArgs.Empty);
                 Ui.WaitFor(() => Ui.Balloons.Count > 0, 3000);
             });

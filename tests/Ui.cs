@@ -173,6 +173,12 @@ namespace DocListUploader.Tests
                 return web.DownloadString("http://www.welletix.example/members/http_xml_sMain.php?sql=" + Uri.EscapeDataString(sql) + "&out=y");
         }
 
+        // The seed customer's hours of use as the stand-in server holds them.
+        public static string HoursUsed()
+        {
+            return System.Xml.Linq.XDocument.Parse(Sql("SELECT SM_Web FROM CubeCart_customer WHERE email='user@customer.example'")).Descendants("SM_Web").Single().Value;
+        }
+
         static string[] MailSeen = new string[0];
 
         static string[] MailFiles()
