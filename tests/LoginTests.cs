@@ -160,8 +160,13 @@ namespace DocListUploader.Tests
         }
 
         [Fact]
-        public void The_remember_boxes_save_their_settings()
+        public void The_remember_boxes_save_their_settings_and_a_new_run_keeps_them()
         {
+            // From a first run's defaults: Mono loses on Save what nothing read or set since loading.
+            string runner = Path.GetFileName(System.Reflection.Assembly.GetEntryAssembly().Location) + "_";
+            foreach (var file in Directory.GetFiles(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "user.config", SearchOption.AllDirectories))
+                if (Path.GetFileName(Path.GetDirectoryName(file)).StartsWith(runner)) File.Delete(file);
+            Properties.Settings.Default.Reload();
             Ui.Run(() => new frmLogin(), f =>
             {
                 Ui.Field<CheckBox>(f, "chkRemAutoMin").Checked = true;
@@ -174,6 +179,7 @@ namespace DocListUploader.Tests
             Properties.Settings.Default.Reload();
             Assert.True(Properties.Settings.Default.rem_auto_min);
             Assert.False(Properties.Settings.Default.rem_pass);
+            Assert.Equal("01", Properties.Settings.Default.Scan_Update_Hours);
         }
     }
 }
