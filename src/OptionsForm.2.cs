@@ -127,9 +127,16 @@ namespace DocListUploader
             catch (COMException ex1)
             {
                 // A COM failure while filling cells is handled like a missing Excel: it is logged,
-                // the same message is shown, and the method returns before the save dialog.
+                // the wait dialog closes, Excel is quit and released, the same message is shown,
+                // and the method returns before the save dialog.
                 CreateLogFiles Err = new CreateLogFiles();
                 Err.ErrorLog(System.Windows.Forms.Application.StartupPath + "\\Logs\\", "==>Action: Trying to call Call_Excel_Threaded()" + "\r\n" + "==>Event: Trying to run Call_Excel_Threaded() hit System.Runtime.InteropServices.COMException" + "\r\n" + "==>Application Error Message: " + ex1);
+                _pleaseScanWaitDlg.ShouldCloseNow = true;
+                xlWorkBook.Close(false, misValue, misValue);
+                xlApp.Quit();
+                releaseObject(xlWorkSheet);
+                releaseObject(xlWorkBook);
+                releaseObject(xlApp);
                 MessageBox.Show(LocRM.GetString("strMessage_No_Excel_1_4") + "\n\r" + "\n\r" + LocRM.GetString("strMessage_No_Excel_2_4") + "\n\r" + "\n\r" + LocRM.GetString("strMessage_No_Excel_3_4"), LocRM.GetString("strMessage_No_Excel_4_4"), MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
                 return; 
             }
@@ -169,8 +176,8 @@ namespace DocListUploader
             // strCount is the last row number placed into the chart range addresses below.
             strCount = Convert.ToString(RowCount);
 
-            // Everything below, including the chart, saving, quitting Excel and releasing its
-            // objects, runs only when the user confirms the dialog.
+            // The chart and saving run only when the user confirms the dialog; either way Excel
+            // is quit and its objects are released.
             if (dlgSaveFile.ShowDialog() == DialogResult.OK)
             {
                 xlPath = dlgSaveFile.FileName;
@@ -216,7 +223,8 @@ namespace DocListUploader
                 xlWorkSheet.Name = "DATA-Scanner Inventory";
                 // END Graph
 
-                xlWorkBook.SaveAs(xlPath, Excel.XlFileFormat.xlOpenXMLWorkbook, misValue, misValue, misValue, misValue,
+                // The Excel 2003 filter saves in its own format, the other as a workbook.
+                xlWorkBook.SaveAs(xlPath, dlgSaveFile.FilterIndex == 2 ? Excel.XlFileFormat.xlExcel8 : Excel.XlFileFormat.xlOpenXMLWorkbook, misValue, misValue, misValue, misValue,
                     Excel.XlSaveAsAccessMode.xlExclusive, misValue, misValue, misValue, misValue, misValue);
                 // Closing with true saves changes again to the path just used, and then the Excel
                 // instance is quit.
@@ -232,6 +240,15 @@ namespace DocListUploader
                 // Starting a process with a file path opens the saved workbook in the program
                 // associated with its extension.
                 Process.Start(xlPath);
+            }
+            else
+            {
+                // Cancelled: the workbook is closed unsaved and Excel is quit and released.
+                xlWorkBook.Close(false, misValue, misValue);
+                xlApp.Quit();
+                releaseObject(xlWorkSheet);
+                releaseObject(xlWorkBook);
+                releaseObject(xlApp);
             }
 
         }
@@ -597,12 +614,12 @@ namespace DocListUploader
                 hot_queue_notexists();
             }
 
-            // The folder text becomes the watched path as it is: Mono's watcher can't follow a
-            // path with a trailing backslash.
-            m_Watcher.Path = txt_scan_xml_path.Text;
-
             try
             {
+                // The folder text becomes the watched path as it is: Mono's watcher can't follow
+                // a path with a trailing backslash. An empty text throws here.
+                m_Watcher.Path = txt_scan_xml_path.Text;
+
                 // FileName and DirectoryName produce Created and Deleted events, while LastWrite
                 // and LastAccess produce Changed events, so Onresubmit can also fire when a file
                 // is only read.
@@ -621,6 +638,8 @@ namespace DocListUploader
                 MessageBox.Show(LocRM.GetString("strMessage_Folder_Access_1_4", new CultureInfo(CultureInfo.CurrentUICulture.Name)) + m_Watcher.Path + "\r\n\r\n" + LocRM.GetString("strMessage_Folder_Access_2_4", new CultureInfo(CultureInfo.CurrentUICulture.Name)) + m_Watcher.Path + "\r\n\r\n" + LocRM.GetString("strMessage_Folder_Access_3_4", new CultureInfo(CultureInfo.CurrentUICulture.Name)), LocRM.GetString("strMessage_Folder_Access_4_4", new CultureInfo(CultureInfo.CurrentUICulture.Name)), MessageBoxButtons.OK, MessageBoxIcon.Error);
                 CreateLogFiles Err = new CreateLogFiles();
                 Err.ErrorLog(System.Windows.Forms.Application.StartupPath + "\\Logs\\", "==>Action: Trying to call eMain_Start_Sync_()" + "\r\n" + "==>Event: Trying to run eMain_Start_Sync_()" + "\r\n" + "==>Application Error Message: " + ex1);
+                // Back to the stopped state, as watching did not start.
+                eMain_Start_Sync_();
             }
             catch (ArgumentException ex2)
             {
@@ -628,12 +647,14 @@ namespace DocListUploader
                 CreateLogFiles Err = new CreateLogFiles();
                 Err.ErrorLog(System.Windows.Forms.Application.StartupPath + "\\Logs\\", "==>Action: Trying to call eMain_Start_Sync_()" + "\r\n" + "==>Event: Trying to run eMain_Start_Sync_()" + "\r\n" + "==>Application Error Message: " + "Lost connection with Scanner Job Folder." + ex2);
                 hot_queue_notexists();
+                eMain_Start_Sync_();
             }
         }
 
         private void hot_queue_notexists()
         {
-            Directory.CreateDirectory(txt_scan_xml_path.Text);
+            if (txt_scan_xml_path.Text != "")
+                Directory.CreateDirectory(txt_scan_xml_path.Text);
         }
 
         private void Onresubmit(object source, FileSystemEventArgs e)

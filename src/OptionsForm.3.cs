@@ -138,7 +138,7 @@ namespace DocListUploader
                                             HttpWebRequest httpWReq = (HttpWebRequest)WebRequest.Create(request_url);
                                             Object httpWReq_PROXY = null;
 
-                                            string postData = string.Format("recipient={0}&subject={1}&email={2}&Scanner_Model={3}&Scanner_Serial_Number={4}&Error_Description={5}", RecipientEmail, Mail_Subject, EmailSender, Scanner_Model, Scanner_Serial_Number, ErrorDescription);
+                                            string postData = string.Format("recipient={0}&subject={1}&email={2}&Scanner_Model={3}&Scanner_Serial_Number={4}&Error_Description={5}", Uri.EscapeDataString(RecipientEmail), Uri.EscapeDataString(Mail_Subject), Uri.EscapeDataString(EmailSender), Uri.EscapeDataString(Scanner_Model), Uri.EscapeDataString(Scanner_Serial_Number), Uri.EscapeDataString(ErrorDescription));
                                             byte[] data = Encoding.UTF8.GetBytes(postData);
 
                                             httpWReq.Method = "POST";
@@ -213,8 +213,13 @@ namespace DocListUploader
               
 
                 }
-                catch (Exception)
+                catch (Exception ex)
                 {
+                    CreateLogFiles testlog = new CreateLogFiles();
+                    testlog.ErrorLog(System.Windows.Forms.Application.StartupPath + "\\Logs\\", "==>Action: Trying to call on_create()\r\n==>Event: Trying to run on_create()\r\n==>Application Error Message: " + ex);
+                    m_Sb.Remove(0, m_Sb.Length);
+                    m_Sb.Append(File_Path + "     Failure Reading Scanner    " + System.DateTime.Now.ToString());
+                    m_bDirty = true;
                     return;
                 }
             }
@@ -319,7 +324,15 @@ namespace DocListUploader
                 catch (Exception)
                 {
                     Thread.Sleep(150);
-                    File.Delete(File_Path);
+                    try
+                    {
+                        File.Delete(File_Path);
+                    }
+                    catch (IOException a)
+                    {
+                        CreateLogFiles testlog = new CreateLogFiles();
+                        testlog.ErrorLog(System.Windows.Forms.Application.StartupPath + "\\Logs\\", "==>Action: Trying to call on_create()\r\n==>Event: Trying to run on_create()\r\n==>Application Error Message: " + a);
+                    }
                 }
             }
             

@@ -105,6 +105,7 @@ namespace DocListUploader
             {
                 chk_Scan_Error_Taskbar.Text = "Uncheck to stop Alerts to System Tray";
                 SysTray_Alert = true;
+                AlertNotifyIcon.Dispose();
                 AlertNotifyIcon = new NotifyIcon(components);
                 AlertNotifyIcon.Visible = true;
 
@@ -117,6 +118,7 @@ namespace DocListUploader
                 chk_Scan_Error_Taskbar.Text = "Alert me from System Tray";
                 chk_Scan_Error_Taskbar.Checked = false;
                 SysTray_Alert = false;
+                AlertNotifyIcon.Dispose();
                 AlertNotifyIcon = new NotifyIcon(components);
                 AlertNotifyIcon.Visible = false;
 
@@ -226,6 +228,7 @@ namespace DocListUploader
                 XmlDocument Drv_Int_doc02 = new XmlDocument();
 
                 Drv_Int_doc02.Load(Drv_Int_fs02);
+                Drv_Int_fs02.Close();
                 XmlNodeList Drv_Int_nodeList02 = Drv_Int_doc02.GetElementsByTagName("config");
 
                 //Tulis value daripada checkbox dan datetimepicker ke dalam ctrl.xml.
@@ -244,8 +247,6 @@ namespace DocListUploader
 
                 Drv_Int_nodeList02[0].FirstChild.SelectSingleNode("drv_install_msi_prefix").InnerText = drv_msi_prefix;
                 Drv_Int_nodeList02[0].FirstChild.SelectSingleNode("drv_install_msi_suffix").InnerText = drv_msi_suffix;
-
-                Drv_Int_fs02.Close();
 
                 FileStream Drv_Int_fs01 = new FileStream(DrvApplyPath, FileMode.Create, FileAccess.Write, FileShare.ReadWrite);
 
@@ -397,6 +398,7 @@ namespace DocListUploader
                 XmlDocument Drv_Int_doc02 = new XmlDocument();
 
                 Drv_Int_doc02.Load(Drv_Int_fs02);
+                Drv_Int_fs02.Close();
                 XmlNodeList Drv_Int_nodeList02 = Drv_Int_doc02.GetElementsByTagName("config");
 
                 //Tulis value daripada checkbox dan datetimepicker ke dalam ctrl.xml.
@@ -413,8 +415,6 @@ namespace DocListUploader
                 Drv_Int_nodeList02[0].FirstChild.SelectSingleNode("frm_install_msi_suffix").InnerText = frm_msi_suffix;
                 Drv_Int_nodeList02[0].FirstChild.SelectSingleNode("drv_install_msi_prefix").InnerText = drv_msi_prefix;
                 Drv_Int_nodeList02[0].FirstChild.SelectSingleNode("drv_install_msi_suffix").InnerText = drv_msi_suffix;
-
-                Drv_Int_fs02.Close();
 
                 FileStream Drv_Int_fs01 = new FileStream(DrvApplyPath, FileMode.Create, FileAccess.Write, FileShare.ReadWrite);
 
@@ -528,13 +528,12 @@ namespace DocListUploader
             FileStream SM_Web_fs = new FileStream(safsfilepath, FileMode.Open, FileAccess.Read, FileShare.ReadWrite);
             XmlDocument SM_Web_doc = new XmlDocument();
             SM_Web_doc.Load(SM_Web_fs);
+            SM_Web_fs.Close();
+            SM_Web_fs.Dispose();
             XmlNodeList SM_Web_nodeList = SM_Web_doc.GetElementsByTagName("config");
 
             string load_system_admin_email;
             load_system_admin_email = SM_Web_nodeList[0].FirstChild.SelectSingleNode("email").InnerText;
-
-            SM_Web_fs.Close();
-            SM_Web_fs.Dispose();
 
             //Authenticate web server access
             string u = "YOUR_USERNAME";

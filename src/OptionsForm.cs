@@ -190,14 +190,13 @@ namespace DocListUploader
 
             // Load XML file data in FileStream
             xmlDoc.Load(fs);
+            fs.Close();
+            fs.Dispose();
 
             XmlNodeList nodes = xmlDoc.GetElementsByTagName("config");
 
             xCustomer_ID = nodes[0].FirstChild.SelectSingleNode("customer_id").InnerText;
             send_alerts_email = nodes[0].FirstChild.SelectSingleNode("email").InnerText;
-
-            fs.Close();
-            fs.Dispose();
 
             Properties.Settings.Default.customer_id = xCustomer_ID;
             Properties.Settings.Default.Save();
@@ -261,6 +260,8 @@ namespace DocListUploader
 
                 // Load XML file data in FileStream
                 xmlDoc.Load(fs1);
+                fs1.Close(); // close file
+                fs1.Dispose();
 
                 XmlNodeList nodes = xmlDoc.GetElementsByTagName("config");
                 
@@ -287,9 +288,6 @@ namespace DocListUploader
                 string last_scanner_check_date = nodes[0].FirstChild.SelectSingleNode("last_scanner_check_date").InnerText;
                 string scanner_connected = nodes[0].FirstChild.SelectSingleNode("scanner_connected").InnerText;
                 string double_feed_count = nodes[0].FirstChild.SelectSingleNode("double_feed_count").InnerText;
-                       
-                fs1.Close(); // close file
-                fs1.Dispose();
 
                 FileStream fs2 = new FileStream(Scanner_Info_File, FileMode.Create, FileAccess.Write, FileShare.ReadWrite);
                  

@@ -8,7 +8,7 @@ namespace Microsoft.Office.Interop.Excel
     public enum XlRowCol { xlRows, xlColumns }
     public enum XlChartType { xlColumnClustered }
     public enum XlChartLocation { xlLocationAsNewSheet }
-    public enum XlFileFormat { xlOpenXMLWorkbook }
+    public enum XlFileFormat { xlOpenXMLWorkbook, xlExcel8 }
     public enum XlSaveAsAccessMode { xlExclusive }
 
     public interface Application

@@ -97,6 +97,10 @@ namespace DocListUploader.Tests
                 Assert.True(Ui.WaitFor(() => Log().Contains("has no scanners")));
                 Assert.False(Ui.Field<Button>(f, "btn_Get_SCN_SQL").Enabled);
                 Assert.Equal(0, Ui.Field<DataGridView>(f, "dataGridView1").Rows.Count);
+
+                // A dropped status file refreshes the list again: the file of the last refresh is free.
+                Ui.Call(f, "Read_Scanner_SQL");
+                Assert.Equal(2, Log().Split(new[] { "has no scanners" }, StringSplitOptions.None).Length - 1);
             });
         }
 
@@ -135,6 +139,19 @@ namespace DocListUploader.Tests
             });
 
             Assert.True(Directory.Exists(missing));
+            Assert.NotNull(Ui.Said(Ui.Text("strMessage_Lost_Connection_3_3")));
+        }
+
+        [Fact]
+        public void An_empty_scan_folder_text_gives_the_lost_connection_message_and_no_crash()
+        {
+            // Mono's watcher takes an empty path; the framework's throws and watching stops.
+            Ui.Run(() => new OptionsForm(), f =>
+            {
+                Ui.Field<TextBox>(f, "txt_scan_xml_path").Text = "";
+                Ui.Click(f, "btn_eMain_Start_Sync");
+            });
+
             Assert.NotNull(Ui.Said(Ui.Text("strMessage_Lost_Connection_3_3")));
         }
 
@@ -180,6 +197,20 @@ namespace DocListUploader.Tests
             });
 
             Assert.Contains("on_create", Log());
+        }
+
+        [Fact]
+        public void A_status_file_without_a_field_is_shown_as_a_failure_and_logged()
+        {
+            Ui.Run(() => new OptionsForm(), f =>
+            {
+                Ui.Click(f, "btn_eMain_Start_Sync");
+                Drop("T-902.xml", StatusFile("T-902", "No Errors").Replace("<double_feed_count>7</double_feed_count>", ""));
+                Assert.True(Ui.WaitFor(() => Listed(f, "T-902.xml     Failure Reading Scanner")));
+                Ui.Click(f, "btn_eMain_Start_Sync");
+            });
+
+            Assert.Contains("NullReferenceException", Log());
         }
 
         [Fact]
