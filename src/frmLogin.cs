@@ -497,6 +497,7 @@ namespace DocListUploader
                                 FileStream fs2 = new FileStream(filename, FileMode.Open, FileAccess.Read, FileShare.ReadWrite);
                                 XmlDocument xmldoc = new XmlDocument();
                                 xmldoc.Load(fs2);
+                                fs2.Close();
                                 XmlNodeList node_s = xmldoc.GetElementsByTagName("config");
                                 node_s[0].FirstChild.SelectSingleNode("user").InnerText = txtUserName.Text;
 
@@ -513,8 +514,6 @@ namespace DocListUploader
                                     Properties.Settings.Default.rem_pass = false;
                                     Properties.Settings.Default.Save();
                                 }
-
-                                fs2.Close();
 
                                 progressBar1.Invoke(new MethodInvoker(delegate { progressBar1.Value = 20; }));
 
@@ -541,7 +540,7 @@ namespace DocListUploader
                                     wReq2.Credentials = myCred2;
                                     var rsp2 = wReq2.GetResponse();
 
-                                    fs4 = new FileStream("web_safs_config.xml", FileMode.Create);
+                                    fs4 = new FileStream(exePath + @"\" + "web_safs_config.xml", FileMode.Create);
                                     CopyData(rsp2.GetResponseStream(), fs4);
                                     if (rsp2 != null) { rsp2.GetResponseStream().Close(); }
                                     if (fs4 != null) { fs4.Close(); }
@@ -550,6 +549,7 @@ namespace DocListUploader
                                 catch (Exception ex)
                                 {
                                     MessageBox.Show(ex.Message, this.Text, MessageBoxButtons.OK, MessageBoxIcon.Stop);
+                                    return;
                                 }
 
                                 //////////// USER ATTRIBUTES ///////
@@ -685,7 +685,7 @@ namespace DocListUploader
                                     NetworkCredential __myCred = new NetworkCredential(username, password);
                                     __wReq.Credentials = __myCred;
                                     var __rsp = __wReq.GetResponse();
-                                    fs5 = new FileStream("web_safs_config.xml", FileMode.Create);
+                                    fs5 = new FileStream(exePath + @"\" + "web_safs_config.xml", FileMode.Create);
                                     CopyData(__rsp.GetResponseStream(), fs5);
                                     if (__rsp != null) { __rsp.GetResponseStream().Close(); }
                                     if (fs5 != null) { fs5.Close(); }
@@ -695,6 +695,7 @@ namespace DocListUploader
                                 catch (Exception ex)
                                 {
                                     MessageBox.Show(ex.Message, this.Text, MessageBoxButtons.OK, MessageBoxIcon.Stop);
+                                    return;
                                 }
 
                                 var _C_FIRSTMENTIONED0711 = exePath + @"\" + "web_safs_config.xml"; //Local c file with the downloaded address
@@ -908,15 +909,15 @@ namespace DocListUploader
                                            + LocRM.GetString("strMessage_Retry_Login_3_6") + intLoginAttempts
                                            + LocRM.GetString("strMessage_Retry_Login_4_6")
                                            , LocRM.GetString("strMessage_Retry_Login_5_6"), MessageBoxButtons.OK, MessageBoxIcon.Warning);
-                            Login_Retry();
-
-                            progressBar1.Invoke(new MethodInvoker(delegate { progressBar1.Value = 0; }));
-                            progressBar1.Invoke(new MethodInvoker(delegate { progressBar1.Refresh(); }));
                             // RESET THE PERSIST PROPERTIES AS IF THEY CAN'T CONNECT WE DON'T WANT A LOOP!
                             Properties.Settings.Default.rem_pass = false;
                             Properties.Settings.Default.rem_auto_start = false;
                             Properties.Settings.Default.rem_auto_min = false;
                             Properties.Settings.Default.Save();
+                            Login_Retry();
+
+                            progressBar1.Invoke(new MethodInvoker(delegate { progressBar1.Value = 0; }));
+                            progressBar1.Invoke(new MethodInvoker(delegate { progressBar1.Refresh(); }));
 
                         } // close inner if else
 
@@ -1013,6 +1014,7 @@ namespace DocListUploader
                                 FileStream fs2 = new FileStream(filename, FileMode.Open, FileAccess.Read, FileShare.ReadWrite);
                                 XmlDocument xmldoc = new XmlDocument();
                                 xmldoc.Load(fs2);
+                                fs2.Close();
                                 XmlNodeList node_s = xmldoc.GetElementsByTagName("config");
                                 node_s[0].FirstChild.SelectSingleNode("user").InnerText = txtUserName.Text;
 
@@ -1029,8 +1031,6 @@ namespace DocListUploader
                                     Properties.Settings.Default.rem_pass = false;
                                     Properties.Settings.Default.Save();
                                 }
-
-                                fs2.Close();
 
                                 progressBar1.Invoke(new MethodInvoker(delegate { progressBar1.Value = 20; }));
 
@@ -1057,7 +1057,7 @@ namespace DocListUploader
                                     wReq2.Credentials = myCred2;
                                     var rsp2 = wReq2.GetResponse();
 
-                                    fs4 = new FileStream("web_safs_config.xml", FileMode.Create);
+                                    fs4 = new FileStream(exePath + @"\" + "web_safs_config.xml", FileMode.Create);
                                     CopyData(rsp2.GetResponseStream(), fs4);
                                     if (rsp2 != null) { rsp2.GetResponseStream().Close(); }
                                     if (fs4 != null) { fs4.Close(); }
@@ -1066,6 +1066,7 @@ namespace DocListUploader
                                 catch (Exception ex)
                                 {
                                     MessageBox.Show(ex.Message, this.Text, MessageBoxButtons.OK, MessageBoxIcon.Stop);
+                                    return;
                                 }
 
                                 //////////// USER ATTRIBUTES ///////
@@ -1199,7 +1200,7 @@ namespace DocListUploader
                                     NetworkCredential __myCred = new NetworkCredential(username, password);
                                     __wReq.Credentials = __myCred;
                                     var __rsp = __wReq.GetResponse();
-                                    fs5 = new FileStream("web_safs_config.xml", FileMode.Create);
+                                    fs5 = new FileStream(exePath + @"\" + "web_safs_config.xml", FileMode.Create);
                                     CopyData(__rsp.GetResponseStream(), fs5);
                                     if (__rsp != null) { __rsp.GetResponseStream().Close(); }
                                     if (fs5 != null) { fs5.Close(); }
@@ -1209,6 +1210,7 @@ namespace DocListUploader
                                 catch (Exception ex)
                                 {
                                     MessageBox.Show(ex.Message, this.Text, MessageBoxButtons.OK, MessageBoxIcon.Stop);
+                                    return;
                                 }
 
                                 var _C_FIRSTMENTIONED0711 = exePath + @"\" + "web_safs_config.xml"; //Local c file with the downloaded address
@@ -1466,13 +1468,13 @@ namespace DocListUploader
 
         public void trigger_scan_job_Elapsed(Object source, EventArgs e)
         {
-            System.Windows.Forms.Form.ActiveForm.Invoke(new MethodInvoker(delegate { this.Hide(); }));
+            System.Windows.Forms.Form.ActiveForm?.Invoke(new MethodInvoker(delegate { this.Hide(); }));
             trigger_scan_job.Stop();
         } // close trigger
 
         public void auto_login_wait_Elapsed(Object source, EventArgs e)
         {
-            System.Windows.Forms.Form.ActiveForm.Invoke(new MethodInvoker(delegate { Login_First(); }));
+            System.Windows.Forms.Form.ActiveForm?.Invoke(new MethodInvoker(delegate { Login_First(); }));
             auto_login_wait.Stop();
         } // close login autos
 

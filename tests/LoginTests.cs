@@ -67,6 +67,26 @@ namespace DocListUploader.Tests
         }
 
         [Fact]
+        public void A_login_started_from_another_folder_reads_the_customer_data_it_downloaded()
+        {
+            string away = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+            Directory.CreateDirectory(away);
+            Directory.SetCurrentDirectory(away);
+            try
+            {
+                LogIn("user@customer.example", true);
+            }
+            finally
+            {
+                Directory.SetCurrentDirectory(Ui.Dir);
+            }
+
+            Assert.Equal("1001", Safs().Element("customer_id").Value);
+            Assert.NotNull(Ui.Said(Ui.Text("strMessage_Trial_Expired_5_5")));
+            Assert.False(File.Exists(Path.Combine(away, "web_safs_config.xml")));
+        }
+
+        [Fact]
         public void The_password_is_kept_only_when_remember_password_is_ticked()
         {
             LogIn("user@customer.example", false);
