@@ -196,7 +196,7 @@ namespace DocListUploader
                 // and replaced parts) and V (double feeds). With RowCount 4 each block ends at row
                 // 4. The text names the sheet as Sheet1, so it has to be resolved before the sheet
                 // is renamed further down.
-                chartRange = xlWorkSheet.get_Range("='Sheet1'!$A$1:$C$" + strCount.ToString() + ",'Sheet1'!$G$1:$G$" + strCount.ToString() + ",'Sheet1'!$I$1:$N$" + strCount.ToString() + ",'Sheet1'!$V$1:$V$" + strCount.ToString(), Type.Missing);
+                chartRange = xlWorkSheet.get_Range("='Sheet1'!$A$1:$C$" + strCount + ",'Sheet1'!$G$1:$G$" + strCount + ",'Sheet1'!$I$1:$N$" + strCount + ",'Sheet1'!$V$1:$V$" + strCount, Type.Missing);
                 chartPage.SetSourceData(chartRange, misValue);
                 // Plotting by columns makes each selected worksheet column a series.
                 chartPage.PlotBy = Excel.XlRowCol.xlColumns;
@@ -204,20 +204,19 @@ namespace DocListUploader
                 chartPage.ChartArea.Font.Name = "Cambria";
                 chartPage.ChartArea.Font.Size = 7;
 
-                object chartTitle = Type.Missing;
-                object chartTypebs = 5;
-                object misVals1 = 1;
-                object misVals2 = 1;
-                bool gbx1 = true;
-                object xaxisTitle = "Scanner Inventory Data - " + myTimeString;
-                object yaxisTitle = "Scanner Parameters";
-                object zaxisTitle = "Number of Occurances";
+                object extraTitle = Type.Missing;
+                object chartFormat = 5;
+                object categoryLabels = 1;
+                object seriesLabels = 1;
+                bool hasLegend = true;
+                object chartTitle = "Scanner Inventory Data - " + myTimeString;
+                object categoryTitle = "Scanner Parameters";
+                object valueTitle = "Number of Occurances";
 
                 // By position, ChartWizard takes source, gallery, format, plot-by, category label
-                // count 1, series label count 1, legend on, then chart title, category axis title,
-                // value axis title and extra title. So xaxisTitle becomes the chart title,
-                // yaxisTitle the category axis title and zaxisTitle the value axis title.
-                chartPage.ChartWizard(chartRange, Excel.XlChartType.xlColumnClustered, chartTypebs, Excel.XlRowCol.xlColumns, misVals1, misVals2, gbx1, xaxisTitle, yaxisTitle, zaxisTitle, chartTitle);
+                // count, series label count, legend, then the chart, category axis, value axis and
+                // extra titles.
+                chartPage.ChartWizard(chartRange, Excel.XlChartType.xlColumnClustered, chartFormat, Excel.XlRowCol.xlColumns, categoryLabels, seriesLabels, hasLegend, chartTitle, categoryTitle, valueTitle, extraTitle);
                 // Moves the chart off the data sheet onto a separate chart sheet with this name.
                 chartPage.Location(Excel.XlChartLocation.xlLocationAsNewSheet, "CHART-Scanner Inventory");
                 xlWorkSheet.Name = "DATA-Scanner Inventory";
