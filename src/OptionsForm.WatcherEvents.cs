@@ -29,8 +29,6 @@ namespace DocListUploader
         private void NEWOnCreated(object sender, FileSystemEventArgs e)
         {
             System.Threading.Thread.CurrentThread.CurrentUICulture = new System.Globalization.CultureInfo(System.Globalization.CultureInfo.CurrentUICulture.Name);
-            string File_With_Path = e.FullPath;
-            string onlyfilename = File_With_Path;
             Thread.Sleep(6);
             if (!m_bDirty)
             {
@@ -41,8 +39,7 @@ namespace DocListUploader
                 m_Sb.Append("    ");
                 m_Sb.Append(System.DateTime.Now.ToString());
                 m_bDirty = true;
-                string File_Path = onlyfilename;
-                string SQLDirectory = (txt_scan_xml_path.Text) + @"\";
+                string File_Path = e.FullPath;
                 try
                 {
                     
@@ -63,7 +60,6 @@ namespace DocListUploader
                     string firmware_ver = nodeListXML[0].FirstChild.SelectSingleNode("firmware_ver").InnerText;
                     string last_sync_date = nodeListXML[0].FirstChild.SelectSingleNode("last_sync_date").InnerText;
                     string total_scan_count = nodeListXML[0].FirstChild.SelectSingleNode("total_scan_count").InnerText;
-                    total_scan_count = nodeListXML[0].FirstChild.SelectSingleNode("total_scan_count").InnerText;
                     string led_count = nodeListXML[0].FirstChild.SelectSingleNode("led_count").InnerText;
                     string P01_count = nodeListXML[0].FirstChild.SelectSingleNode("P01_count").InnerText;
                     string P02_count = nodeListXML[0].FirstChild.SelectSingleNode("P02_count").InnerText;
@@ -243,10 +239,7 @@ namespace DocListUploader
                 m_Sb.Append(System.DateTime.Now.ToString());
                 m_bDirty = true;
                 #region LOCKED LOGIC
-                string File_With_Path = e.FullPath;
-                string onlyfilename = File_With_Path;
-                string File_Path = onlyfilename;
-                string SQLDirectory = (txt_scan_xml_path.Text) + @"\";
+                string File_Path = e.FullPath;
                 #endregion
                 FileStream stream = null;
 
@@ -287,10 +280,7 @@ namespace DocListUploader
 
               
                 #region LOCKED LOGIC
-                string File_With_Path = e.FullPath;
-                string onlyfilename = File_With_Path;
-                string File_Path = onlyfilename;
-                string SQLDirectory = (txt_scan_xml_path.Text) + @"\";
+                string File_Path = e.FullPath;
                 #endregion
                 try
                 {

@@ -208,7 +208,7 @@ namespace DocListUploader
         {
             int num;
             byte[] buffer = new byte[64096];
-            for (num = FromStream.Read(buffer, 0, 64096); num > 0; num = FromStream.Read(buffer, 0, 64096))
+            for (num = FromStream.Read(buffer, 0, buffer.Length); num > 0; num = FromStream.Read(buffer, 0, buffer.Length))
             {
                 ToStream.Write(buffer, 0, num);
             }
@@ -272,7 +272,6 @@ namespace DocListUploader
                 string firmware_ver = nodes[0].FirstChild.SelectSingleNode("firmware_ver").InnerText;
                 string last_sync_date = nodes[0].FirstChild.SelectSingleNode("last_sync_date").InnerText;
                 string total_scan_count = nodes[0].FirstChild.SelectSingleNode("total_scan_count").InnerText;
-                string total_scan_count2 = nodes[0].FirstChild.SelectSingleNode("total_scan_count").InnerText;
                 string led_count = nodes[0].FirstChild.SelectSingleNode("led_count").InnerText;
                 string P01_count = nodes[0].FirstChild.SelectSingleNode("P01_count").InnerText;
                 string P02_count = nodes[0].FirstChild.SelectSingleNode("P02_count").InnerText;
