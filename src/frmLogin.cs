@@ -444,7 +444,7 @@ namespace DocListUploader
 
             FileStream fs = null;
 
-            string __b, __c, __d, __e, __f, __g, __y, _c;
+            string line1, line2, town, state, postcode, country, __y, _c;
             int __x;
 
             progressBar1.Invoke(new MethodInvoker(delegate { progressBar1.Refresh(); }));
@@ -710,12 +710,12 @@ namespace DocListUploader
                                 _C_FIRSTMENTIONED023 = _C_FIRSTMENTIONED2201[0].FirstChild.SelectSingleNode("first_name").InnerText;
                                 _C_FIRSTMENTIONED027 = _C_FIRSTMENTIONED2201[0].FirstChild.SelectSingleNode("last_name").InnerText;
 
-                                __b = _C_FIRSTMENTIONED2201[0].FirstChild.SelectSingleNode("line1").InnerText;
-                                __c = _C_FIRSTMENTIONED2201[0].FirstChild.SelectSingleNode("line2").InnerText;
-                                __d = _C_FIRSTMENTIONED2201[0].FirstChild.SelectSingleNode("town").InnerText;
-                                __e = _C_FIRSTMENTIONED2201[0].FirstChild.SelectSingleNode("state").InnerText;
-                                __f = _C_FIRSTMENTIONED2201[0].FirstChild.SelectSingleNode("postcode").InnerText;
-                                __g = _C_FIRSTMENTIONED2201[0].FirstChild.SelectSingleNode("country").InnerText;
+                                line1 = _C_FIRSTMENTIONED2201[0].FirstChild.SelectSingleNode("line1").InnerText;
+                                line2 = _C_FIRSTMENTIONED2201[0].FirstChild.SelectSingleNode("line2").InnerText;
+                                town = _C_FIRSTMENTIONED2201[0].FirstChild.SelectSingleNode("town").InnerText;
+                                state = _C_FIRSTMENTIONED2201[0].FirstChild.SelectSingleNode("state").InnerText;
+                                postcode = _C_FIRSTMENTIONED2201[0].FirstChild.SelectSingleNode("postcode").InnerText;
+                                country = _C_FIRSTMENTIONED2201[0].FirstChild.SelectSingleNode("country").InnerText;
 
                                 _C_FIRSTMENTIONED0682.Close();
                                 _C_FIRSTMENTIONED0682.Dispose();
@@ -731,12 +731,12 @@ namespace DocListUploader
                                 _C_FIRSTMENTIONED075[0].FirstChild.SelectSingleNode("firstName").InnerText = _C_FIRSTMENTIONED023;
                                 _C_FIRSTMENTIONED075[0].FirstChild.SelectSingleNode("lastName").InnerText = _C_FIRSTMENTIONED027;
 
-                                _C_FIRSTMENTIONED075[0].FirstChild.SelectSingleNode("add_1").InnerText = __b;
-                                _C_FIRSTMENTIONED075[0].FirstChild.SelectSingleNode("add_2").InnerText = __c;
-                                _C_FIRSTMENTIONED075[0].FirstChild.SelectSingleNode("town").InnerText = __d;
-                                _C_FIRSTMENTIONED075[0].FirstChild.SelectSingleNode("county").InnerText = __e;
-                                _C_FIRSTMENTIONED075[0].FirstChild.SelectSingleNode("postcode").InnerText = __f;
-                                _C_FIRSTMENTIONED075[0].FirstChild.SelectSingleNode("country").InnerText = __g;
+                                _C_FIRSTMENTIONED075[0].FirstChild.SelectSingleNode("add_1").InnerText = line1;
+                                _C_FIRSTMENTIONED075[0].FirstChild.SelectSingleNode("add_2").InnerText = line2;
+                                _C_FIRSTMENTIONED075[0].FirstChild.SelectSingleNode("town").InnerText = town;
+                                _C_FIRSTMENTIONED075[0].FirstChild.SelectSingleNode("county").InnerText = state;
+                                _C_FIRSTMENTIONED075[0].FirstChild.SelectSingleNode("postcode").InnerText = postcode;
+                                _C_FIRSTMENTIONED075[0].FirstChild.SelectSingleNode("country").InnerText = country;
 
                                 _C_FIRSTMENTIONED068.Close();
 
@@ -960,7 +960,7 @@ namespace DocListUploader
 
             FileStream fs = null;
 
-            string __b, __c, __d, __e, __f, __g, __y, _c;
+            string line1, line2, town, state, postcode, country, __y, _c;
             int __x;
 
             progressBar1.Invoke(new MethodInvoker(delegate { progressBar1.Refresh(); }));
@@ -1225,12 +1225,12 @@ namespace DocListUploader
                                 _C_FIRSTMENTIONED023 = _C_FIRSTMENTIONED221[0].FirstChild.SelectSingleNode("first_name").InnerText;
                                 _C_FIRSTMENTIONED027 = _C_FIRSTMENTIONED221[0].FirstChild.SelectSingleNode("last_name").InnerText;
 
-                                __b = _C_FIRSTMENTIONED221[0].FirstChild.SelectSingleNode("line1").InnerText;
-                                __c = _C_FIRSTMENTIONED221[0].FirstChild.SelectSingleNode("line2").InnerText;
-                                __d = _C_FIRSTMENTIONED221[0].FirstChild.SelectSingleNode("town").InnerText;
-                                __e = _C_FIRSTMENTIONED221[0].FirstChild.SelectSingleNode("state").InnerText;
-                                __f = _C_FIRSTMENTIONED221[0].FirstChild.SelectSingleNode("postcode").InnerText;
-                                __g = _C_FIRSTMENTIONED221[0].FirstChild.SelectSingleNode("country").InnerText;
+                                line1 = _C_FIRSTMENTIONED221[0].FirstChild.SelectSingleNode("line1").InnerText;
+                                line2 = _C_FIRSTMENTIONED221[0].FirstChild.SelectSingleNode("line2").InnerText;
+                                town = _C_FIRSTMENTIONED221[0].FirstChild.SelectSingleNode("town").InnerText;
+                                state = _C_FIRSTMENTIONED221[0].FirstChild.SelectSingleNode("state").InnerText;
+                                postcode = _C_FIRSTMENTIONED221[0].FirstChild.SelectSingleNode("postcode").InnerText;
+                                country = _C_FIRSTMENTIONED221[0].FirstChild.SelectSingleNode("country").InnerText;
 
                                 _C_FIRSTMENTIONED098.Close();
                                 _C_FIRSTMENTIONED098.Dispose();
@@ -1246,12 +1246,12 @@ namespace DocListUploader
                                 _C_FIRSTMENTIONED077[0].FirstChild.SelectSingleNode("firstName").InnerText = _C_FIRSTMENTIONED023;
                                 _C_FIRSTMENTIONED077[0].FirstChild.SelectSingleNode("lastName").InnerText = _C_FIRSTMENTIONED027;
 
-                                _C_FIRSTMENTIONED077[0].FirstChild.SelectSingleNode("add_1").InnerText = __b;
-                                _C_FIRSTMENTIONED077[0].FirstChild.SelectSingleNode("add_2").InnerText = __c;
-                                _C_FIRSTMENTIONED077[0].FirstChild.SelectSingleNode("town").InnerText = __d;
-                                _C_FIRSTMENTIONED077[0].FirstChild.SelectSingleNode("county").InnerText = __e;
-                                _C_FIRSTMENTIONED077[0].FirstChild.SelectSingleNode("postcode").InnerText = __f;
-                                _C_FIRSTMENTIONED077[0].FirstChild.SelectSingleNode("country").InnerText = __g;
+                                _C_FIRSTMENTIONED077[0].FirstChild.SelectSingleNode("add_1").InnerText = line1;
+                                _C_FIRSTMENTIONED077[0].FirstChild.SelectSingleNode("add_2").InnerText = line2;
+                                _C_FIRSTMENTIONED077[0].FirstChild.SelectSingleNode("town").InnerText = town;
+                                _C_FIRSTMENTIONED077[0].FirstChild.SelectSingleNode("county").InnerText = state;
+                                _C_FIRSTMENTIONED077[0].FirstChild.SelectSingleNode("postcode").InnerText = postcode;
+                                _C_FIRSTMENTIONED077[0].FirstChild.SelectSingleNode("country").InnerText = country;
 
                                 _C_FIRSTMENTIONED070.Close();
 
@@ -1458,11 +1458,11 @@ namespace DocListUploader
             int numbytes;
 
             byte[] buf = new byte[4096];
-            numbytes = (int)FromStream.Read(buf, 0, 4096);
+            numbytes = FromStream.Read(buf, 0, buf.Length);
 
             while (numbytes > 0) {
                 ToStream.Write(buf, 0, numbytes);
-                numbytes = (int)FromStream.Read(buf, 0, 4096);
+                numbytes = FromStream.Read(buf, 0, buf.Length);
             }
         }
 
